@@ -1,0 +1,17 @@
+namespace TalroDor.VSRATE
+{
+	using UnityEngine;
+	using UnityEngine.UI;
+
+	public class ButtonClose : MonoBehaviour
+	{
+		
+	public void OnClickedClose()
+	{
+	    RateUsManager.HideRateUsWindows();
+	}
+
+
+	
+	}
+}
