@@ -527,9 +527,8 @@ public class GameManager : MonoBehaviour {
                 Debug.Log("win duel");
                 PlayerData.vsWinСounter[PlayerData.missionLevel]++;
                 winText.text = "YOUR REWARD: " + playerData.vsLvlsSetings[PlayerData.missionLevel].reward;
-                // Three duel wins unlock the next duel level; the <= test allows the value to
-                // reach 7.
-                if (PlayerData.vsWinСounter[PlayerData.missionLevel] >= 3&& PlayerData.highestVSLevel <= 6)
+                // Three duel wins unlock the next duel level, up to the last duel, 6.
+                if (PlayerData.vsWinСounter[PlayerData.missionLevel] >= 3&& PlayerData.highestVSLevel < 6)
                 {
                     PlayerData.highestVSLevel++;
                 }

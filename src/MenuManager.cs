@@ -153,14 +153,14 @@ public class MenuManager : MonoBehaviour
     {
         if (PlayerData.highestChempionatLevel>=lvl)
         {
-            // Each championship has 5 stages stored in the duel settings, e.g. championship 2 at
-            // progress 3 plays entry 13.
+            // Each championship has 5 stages stored in the championship settings, e.g. championship 2
+            // at progress 3 plays entry 13.
             lvl = lvl * 5+PlayerData.chempionateProgress[lvl];
             PlayerData.instance.gameState = PlayerData.GameState.chempionats;
             PlayerData.missionLevel = lvl;
 
             PlayerData.instance.SaveData();
-            Sceneloader(PlayerData.instance.vsLvlsSetings[lvl].arenaID);
+            Sceneloader(PlayerData.instance.chempionatLevelSetings[lvl].arenaID);
         }
         else
         {

@@ -16,7 +16,7 @@ public class Meteorite : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Car")
+        if (other.tag == "CarBody")
             if (!Cars.Contains(other.gameObject))
             {
                 float  k = damage;

@@ -179,6 +179,7 @@ public class ShopMenu : MonoBehaviour
                 buyButtonGO.SetActive(false);
                 toGarageButton.SetActive(true);
                 CheckAllCarIsBought();
+                playerData.SaveData();
                 
             }
         

@@ -16,7 +16,8 @@ public class URLButton : MonoBehaviour
     string companyName;
     void SetCompanyName()
     {
-        switch (bundle.Substring(0, 15))
+        int secondDot = bundle.IndexOf('.', bundle.IndexOf('.') + 1);
+        switch (secondDot < 0 ? bundle : bundle.Substring(0, secondDot))
         {
             case "com.evrotro":
                 companyName = "Sample+Studio+One"; break;
