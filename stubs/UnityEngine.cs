@@ -86,6 +86,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         /// <summary>Calls the named method, private too, of each behaviour on this object.</summary>
         public void SendMessage(string methodName, object value)
         {
@@ -326,8 +331,8 @@ namespace UnityEngine
 
         public static void Save()
         {
-            File.WriteAllLines(file ?? Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"),
-                Values.Select(p => p.Key + "=" + p.Value));
+            Dictionary<string, int> saved = Values;
+            File.WriteAllLines(file, saved.Select(p => p.Key + "=" + p.Value));
         }
 
         public static void DeleteAll()
