@@ -15,15 +15,14 @@ public class kostilBody : MonoBehaviour
         StartCoroutine(updte());
     }
     /// <summary>
-    /// Snapshots velocity before each physics step and compares it to the last stored velocity
-    /// after the step.
+    /// After each physics step, compares velocity to the velocity stored after the step before.
     /// </summary>
     IEnumerator updte()
     {
         while (true)
         {
-            curentVelosVector3 = SelfRigidbody.velocity;
             yield return new WaitForFixedUpdate();
+            curentVelosVector3 = SelfRigidbody.velocity;
             float distansDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
 
             // A jump above RangeLimitChange is replaced by the old velocity scaled by downChange
