@@ -29,10 +29,11 @@ namespace UnityEngine
         static double clock;
         static int frame;
 
-        /// <summary>Forgets every object and coroutine, as a new start of the program does.</summary>
+        /// <summary>Destroys every object and forgets every coroutine, as a new start of the program does.</summary>
         public static void Reset()
         {
-            objects.Clear();
+            foreach (GameObject go in objects.Where(go => go.transform.parent == null).ToArray())
+                Destroy(go);
             routines.Clear();
             pendingScene = null;
             Time.timeScale = 1;
