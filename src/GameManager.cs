@@ -156,6 +156,7 @@ public class GameManager : MonoBehaviour {
                 {
                     PlayerData.missionLevel = 0;
                 }
+                playerData.SaveData();
                 Sceneloader(PlayerData.instance.treningLvlsSetings[PlayerData.missionLevel].arenaID);
                 break;
             case PlayerData.GameState.chempionats:
