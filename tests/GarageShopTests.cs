@@ -129,7 +129,7 @@ public class GarageShopTests
         });
         string shown = World.Run("shop.SetActive true", "ShopMenu.ShowShop", "ShopMenu.BuyCar", "show");
         Assert.Contains("allBought: YOU BOUGHT ALL CARS", shown);
-        Assert.Contains("buyText: 0", shown);
+        Assert.Equal("0", World.Get<ShopMenu>().buyText.text);
         Assert.False(World.Find("buy").GetComponent<Button>().interactable);
     }
 }
