@@ -94,7 +94,7 @@ public static class Host
         }
         catch (Exception e)
         {
-            Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message + e.StackTrace);
+            Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
         }
         return true;
     }

@@ -146,11 +146,7 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public Vector3 position
         {
@@ -171,7 +167,6 @@ namespace UnityEngine
         }
         public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public int childCount { get { return children.Count; } }
 
         /// <summary>Keeps the world position and rotation, as the engine does by default.</summary>
         public void SetParent(Transform newParent)

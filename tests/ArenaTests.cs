@@ -6,11 +6,6 @@ using Xunit;
 
 public class ArenaTests
 {
-    static bool Active(string name)
-    {
-        return World.Find(name).activeSelf;
-    }
-
     static float Bar(string name)
     {
         return World.Find(name).GetComponent<Slider>().value;
@@ -38,8 +33,8 @@ public class ArenaTests
         CarInList bot = World.Cars[1];
         Assert.Equal(PlayerData.instance.carSetings[bot.id].HP + 100, bot.carHP.maxHP);
         Assert.Equal(bot.carHP.maxHP, Bar("enemyBar0"));
-        Assert.True(Active("enemyBar3"));
-        Assert.False(Active("enemyBar4"));
+        Assert.True(World.Active("enemyBar3"));
+        Assert.False(World.Active("enemyBar4"));
         Assert.Equal(World.Find("enemyName0").GetComponent<Text>().text, bot.carHP.nameText.text);
         DitalsHolder armour = bot.GO.GetComponent<DitalsHolder>();
         Assert.True(armour.LBumper[0].activeSelf && armour.RBumper[0].activeSelf);
@@ -48,8 +43,8 @@ public class ArenaTests
         RCCCarControllerV2 controller = World.Cars[0].GO.GetComponent<RCCCarControllerV2>();
         Assert.Equal(150f, controller.maxspeed);
         Assert.Equal(33.5f, controller.steerAngle, 3);
-        Assert.True(Active("LB") && Active("RB"));
-        Assert.False(Active("wheel"));
+        Assert.True(World.Active("LB") && World.Active("RB"));
+        Assert.False(World.Active("wheel"));
         Assert.Same(World.Cars[0].GO.transform, World.Get<RCCCarCamera>().playerCar);
         Assert.Equal(8f, World.Get<MeteoriteController>().cdTime);
     }
@@ -106,7 +101,7 @@ public class ArenaTests
     {
         World.Start(true);
         World.Play("MenuManager.OnLvlButton 0");
-        Assert.True(Active("killButton"));
+        Assert.True(World.Active("killButton"));
         string output = World.Run("GameManager.KillAllbots", "GameManager.KillAllbots", "wait 2", "show");
         Assert.Single(output.Split('\n'), line => line == "win");
         Assert.Contains("winText: YOUR REWARD: 100", output);
@@ -115,7 +110,7 @@ public class ArenaTests
 
         World.Start();
         World.Play("MenuManager.OnLvlButton 0");
-        Assert.False(Active("killButton"));
+        Assert.False(World.Active("killButton"));
     }
 
     [Fact]
@@ -125,7 +120,7 @@ public class ArenaTests
         World.Play("MenuManager.OnLvlButton 0");
         World.Run("ram 1 0 100", "ram 2 0 100", "wait 2");
         Assert.Equal(0f, Bar("playerHP"));
-        Assert.True(Active("loseMenu"));
+        Assert.True(World.Active("loseMenu"));
         Assert.Equal(550, PlayerData.Gold);
 
         World.Saved(() => PlayerData.chempionateProgress[0] = 3);
@@ -189,10 +184,10 @@ public class ArenaTests
         World.Play("MenuManager.OnLvlButton 0");
         World.Run("GameManager.PauseButton", "GameManager.KillAllbots", "wait 2");
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(Active("pauseMenu"));
-        Assert.False(Active("hud") || Active("winMenu"));
+        Assert.True(World.Active("pauseMenu"));
+        Assert.False(World.Active("hud") || World.Active("winMenu"));
         World.Run("GameManager.ResumeButton", "wait 2");
-        Assert.True(Active("winMenu"));
+        Assert.True(World.Active("winMenu"));
     }
 
     [Fact]
@@ -208,15 +203,15 @@ public class ArenaTests
         World.Run("GameManager.NextMissionButton", "wait 0.1");
         Assert.Equal(1, PlayerData.missionLevel);
         World.Run("GameManager.MenuButton", "wait 0.1");
-        Assert.True(Active("start"));
-        Assert.False(Active("garage"));
+        Assert.True(World.Active("start"));
+        Assert.False(World.Active("garage"));
 
         World.Play("MenuManager.TreningLvLButton 3");
         World.Run("GameManager.NextMissionButton", "wait 0.1");
         Assert.Equal(0, PlayerData.missionLevel);
         World.Run("GameManager.UpgradeButton", "wait 0.1");
-        Assert.True(Active("garage"));
-        Assert.False(Active("start"));
+        Assert.True(World.Active("garage"));
+        Assert.False(World.Active("start"));
         Assert.False(PlayerData.instance.goToUpgrade);
     }
 
@@ -259,14 +254,14 @@ public class ArenaTests
         World.Play("MenuManager.OnLvlButton 0");
         RCCCarControllerV2 controller = World.Cars[0].GO.GetComponent<RCCCarControllerV2>();
         World.Run("GameManager.SetStereringType 1");
-        Assert.True(controller.steeringWheelControl && Active("wheel"));
-        Assert.False(Active("LB") || Active("RB"));
+        Assert.True(controller.steeringWheelControl && World.Active("wheel"));
+        Assert.False(World.Active("LB") || World.Active("RB"));
         World.Run("GameManager.SetStereringType 2");
         Assert.True(controller.useAccelerometerForSteer);
-        Assert.False(controller.steeringWheelControl || Active("wheel") || Active("LB"));
+        Assert.False(controller.steeringWheelControl || World.Active("wheel") || World.Active("LB"));
         World.Run("GameManager.SetStereringType 3");
-        Assert.True(Active("LB") && Active("RB"));
-        Assert.False(controller.useAccelerometerForSteer || Active("wheel"));
+        Assert.True(World.Active("LB") && World.Active("RB"));
+        Assert.False(controller.useAccelerometerForSteer || World.Active("wheel"));
         World.Start(false, World.Data);
         Assert.Equal(3, PlayerData.steeringType);
     }

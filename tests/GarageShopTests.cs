@@ -3,38 +3,33 @@ using Xunit;
 
 public class GarageShopTests
 {
-    static bool Active(string name)
-    {
-        return World.Find(name).activeSelf;
-    }
-
     [Fact]
     public void TheGarageBrowsesOwnedCarsAndPicksOneToDrive()
     {
         World.Start();
         World.Run("garage.SetActive true", "GarageMenu.ShowGarage");
-        Assert.False(Active("garageLeft") || Active("garageRight") || Active("carButton1"));
+        Assert.False(World.Active("garageLeft") || World.Active("garageRight") || World.Active("carButton1"));
 
         World.Saved(() => { foreach (CarUpgrade car in PlayerData.instance.carUpgrade) car.own = true; });
         World.Run("garage.SetActive true", "GarageMenu.ShowGarage");
-        Assert.True(Active("garageRight") && Active("carButton6"));
-        Assert.False(Active("garageLeft"));
+        Assert.True(World.Active("garageRight") && World.Active("carButton6"));
+        Assert.False(World.Active("garageLeft"));
         World.Run("GarageMenu.OnRightButton", "wait 1.3");
         Assert.Equal(-850f, World.Find("carButtons").transform.localPosition.x, 1);
-        Assert.True(Active("garageLeft"));
-        Assert.False(Active("garageRight"));
+        Assert.True(World.Active("garageLeft"));
+        Assert.False(World.Active("garageRight"));
         World.Run("GarageMenu.OnLeftButton", "wait 1.3");
         Assert.Equal(0f, World.Find("carButtons").transform.localPosition.x, 1);
 
         string shown = World.Run("GarageMenu.OnCarButton 3", "show");
         Assert.Contains("garageCarName: Hound", shown);
-        Assert.True(Active("garageCar3") && Active("drive"));
-        Assert.False(Active("garageCar0"));
+        Assert.True(World.Active("garageCar3") && World.Active("drive"));
+        Assert.False(World.Active("garageCar0"));
         World.Run("GarageMenu.OnDriveButton");
-        Assert.False(Active("drive"));
+        Assert.False(World.Active("drive"));
         World.Start(false, World.Data);
         Assert.Equal(3, PlayerData.curentCar);
-        Assert.True(Active("menuCar3"));
+        Assert.True(World.Active("menuCar3"));
     }
 
     [Fact]
@@ -48,16 +43,16 @@ public class GarageShopTests
         Assert.Contains("durabilityText: Durability  350", shown);
         Assert.Contains("tier1ButtonText: Used now", shown);
         Assert.Contains("tier1Button [locked]", shown);
-        Assert.True(Active("menuCar0fB0"));
+        Assert.True(World.Active("menuCar0fB0"));
 
         World.Run("GarageMenu.OnUpInButton 2", "GarageMenu.OnUpInButton 0");
         Assert.Equal(50080 + 420 - 2380, PlayerData.Gold);
-        Assert.True(Active("menuCar0fB2"));
-        Assert.False(Active("menuCar0fB0"));
+        Assert.True(World.Active("menuCar0fB2"));
+        Assert.False(World.Active("menuCar0fB0"));
 
         World.Run("GarageMenu.OnUpgradeButton 1", "GarageMenu.OnUpInButton 0");
         Assert.Equal(new[] { 3, 1, 1, 0, 0 }, PlayerData.instance.carUpgrade[0].elementsLVL);
-        Assert.True(Active("menuCar0lb0") && Active("menuCar0Rb0"));
+        Assert.True(World.Active("menuCar0lb0") && World.Active("menuCar0Rb0"));
         World.Start(false, World.Data);
         Assert.Equal(new[] { 3, 1, 1, 0, 0 }, PlayerData.instance.carUpgrade[0].elementsLVL);
     }
@@ -94,24 +89,24 @@ public class GarageShopTests
         string shown = World.Run("shop.SetActive true", "ShopMenu.ShowShop", "show");
         Assert.Contains("shopCarName: Macho", shown);
         Assert.Contains("buyText: 1500", shown);
-        Assert.False(Active("shopLeft"));
+        Assert.False(World.Active("shopLeft"));
         World.Run("ShopMenu.RightButton");
-        Assert.True(Active("shopCar2") && Active("shopLeft"));
+        Assert.True(World.Active("shopCar2") && World.Active("shopLeft"));
         World.Run("ShopMenu.LeftButton", "ShopMenu.BuyCar");
         Assert.Equal(49000, PlayerData.Gold);
-        Assert.True(Active("toGarage"));
-        Assert.False(Active("buy"));
+        Assert.True(World.Active("toGarage"));
+        Assert.False(World.Active("buy"));
 
         World.Run("ShopMenu.ToGarageButton");
         Assert.Equal("Macho", World.Get<GarageMenu>().carName.text);
-        Assert.True(Active("carButton1"));
+        Assert.True(World.Active("carButton1"));
         World.Run("ShopMenu.ShowShop");
-        Assert.True(Active("shopCar2"));
+        Assert.True(World.Active("shopCar2"));
         World.Start(false, World.Data);
         World.Run("shop.SetActive true", "ShopMenu.ShowShop");
         Assert.True(PlayerData.instance.carUpgrade[1].own);
         Assert.Equal(49000, PlayerData.Gold);
-        Assert.True(Active("shopCar2"));
+        Assert.True(World.Active("shopCar2"));
     }
 
     [Fact]

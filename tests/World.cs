@@ -53,6 +53,11 @@ public static class World
         return EngineLoop.objects.First(go => go.name == name);
     }
 
+    public static bool Active(string name)
+    {
+        return Find(name).activeSelf;
+    }
+
     public static T Get<T>()
     {
         return EngineLoop.objects.SelectMany(go => go.GetComponents<T>()).First();
