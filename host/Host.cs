@@ -102,7 +102,7 @@ public static class Host
     static float Number(string[] words, int index)
     {
         if (index >= words.Length || !float.TryParse(words[index], out float value))
-            throw new Usage(words[0] + " needs a number as its value " + index);
+            throw new Usage(words[0] + " needs a number as value " + index);
         return value;
     }
 

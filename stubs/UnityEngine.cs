@@ -16,14 +16,15 @@ namespace UnityEngine
             return EngineLoop.Clone(original, position, rotation);
         }
 
+        /// <summary>Destroys a GameObject with its children; src/ destroys no single components.</summary>
         public static void Destroy(Object obj)
         {
-            EngineLoop.Destroy(obj as GameObject ?? ((Component)obj).gameObject);
+            EngineLoop.Destroy((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            (target as GameObject ?? ((Component)target).gameObject).keep = true;
+            ((GameObject)target).keep = true;
         }
 
         public override string ToString()
