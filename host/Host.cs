@@ -1,6 +1,7 @@
 // The start: does the engine's part in place of Unity. It registers the scene builders, loads the
 // menu, runs frames and turns typed lines into clicks, collisions and waits.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -106,9 +107,14 @@ public static class Host
         return value;
     }
 
+    static IEnumerable<Component> ShownComponents()
+    {
+        return EngineLoop.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Component>());
+    }
+
     static T Shown<T>()
     {
-        return EngineLoop.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).FirstOrDefault();
+        return ShownComponents().OfType<T>().FirstOrDefault();
     }
 
     /// <summary>What a button's click does: Target is a component type on a shown object, or an object's name.</summary>
@@ -117,8 +123,7 @@ public static class Host
         string[] parts = words[0].Split('.');
         if (parts.Length != 2)
             throw new Usage("unknown command " + words[0] + " (Target.Method [value], wait, ram, meteor, show, quit)");
-        object target = (object)EngineLoop.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Component>())
-                .FirstOrDefault(c => c.GetType().Name == parts[0])
+        object target = (object)ShownComponents().FirstOrDefault(c => c.GetType().Name == parts[0])
             ?? (parts[1] == "SetActive" ? EngineLoop.objects.FirstOrDefault(go => go.name == parts[0]) : null)
             ?? throw new Usage("nothing shown is " + parts[0]);
         MethodInfo method = target.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == Math.Min(words.Length - 1, 1))
