@@ -46,7 +46,7 @@ namespace UnityEngine
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        /// <summary>RectTransform among the types gives the object a RectTransform; the others are added.</summary>
+        /// <summary>RectTransform among the types gives the object a RectTransform, as the host's UI objects have.</summary>
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -54,8 +54,6 @@ namespace UnityEngine
             transform.gameObject = this;
             this.components.Add(transform);
             EngineLoop.objects.Add(this);
-            foreach (Type type in components.Where(t => t != typeof(RectTransform)))
-                AddComponent(type);
         }
 
         public void SetActive(bool value)
