@@ -25,7 +25,7 @@ public class DitalsHolder : MonoBehaviour
     /// <summary>
     /// Per-slot upgrade levels as passed to SetUPElements; 0 means no piece, level n shows array
     /// entry n-1. The array is kept by reference, so clearing a slot here also changes the caller's
-    /// array.
+    /// array; the player's saved levels are handed in as a copy, so a piece knocked off stays bought.
     /// </summary>
     int[] elements;
 

@@ -173,8 +173,8 @@ public class GameManager : MonoBehaviour {
                 break;
             case PlayerData.GameState.duel:
                 // A duel only advances after three wins on the current duel level, and stops at
-                // index 5.
-                if (PlayerData.vsWinСounter[missionLvl]>=3&&PlayerData.missionLevel<5) {
+                // the last duel, index 6.
+                if (PlayerData.vsWinСounter[missionLvl]>=3&&PlayerData.missionLevel<6) {
                     PlayerData.missionLevel++;
                     playerData.SaveData();
                 }
@@ -276,7 +276,7 @@ public class GameManager : MonoBehaviour {
         
 
         Debug.Log("Player stat = "+HP + "||" + DMG + "||" + Speed + "||" + Control);
-        carinlist.carHP.StartCar(HP, DMG, Speed, Control,carinlist, playerData.carUpgrade[carinlist.id].elementsLVL);
+        carinlist.carHP.StartCar(HP, DMG, Speed, Control,carinlist, (int[])mas.Clone());
         
     }
 

@@ -62,7 +62,7 @@ public class PlayerAttak : MonoBehaviour {
                         if ((xAxisIsometrick) > 1.7f) storona = DitalsHolder.Storona.L;
                         else storona = DitalsHolder.Storona.R;
                     }
-                    else storona = DitalsHolder.Storona.Rear;
+                    else storona = DitalsHolder.Storona.Front;
                     }
                     else
                     {
@@ -71,7 +71,7 @@ public class PlayerAttak : MonoBehaviour {
                             if ((xAxisIsometrick) > 1.7f) storona = DitalsHolder.Storona.L;
                             else storona = DitalsHolder.Storona.R;
                         }
-                        else storona = DitalsHolder.Storona.Front;
+                        else storona = DitalsHolder.Storona.Rear;
 
                     }
 

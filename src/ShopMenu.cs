@@ -64,6 +64,7 @@ public class ShopMenu : MonoBehaviour
 
     void FirstCar()
     {
+        curentCar = -1;
         for (int i = cars.Length - 1; i > 0; i--)
             if (!playerData.carUpgrade[i].own)
                 curentCar = i;
@@ -136,7 +137,6 @@ public class ShopMenu : MonoBehaviour
                 allIsBought = false;
         if (allIsBought)
         {
-            curentCar = -1;
             rightButton.SetActive(false);
             leftButton.SetActive(false);
             youBuyAllCarText.SetActive(true);

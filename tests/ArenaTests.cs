@@ -11,10 +11,10 @@ public class ArenaTests
         return World.Find(name).GetComponent<Slider>().value;
     }
 
-    /// <summary>Turns car B so that car A's front meets B's left side.</summary>
-    static void FaceLeftSide(int a, int b)
+    /// <summary>Turns car B from car A's heading: -90 shows A B's left side, 180 its front, 0 its rear.</summary>
+    static void Turn(int a, int b, float angle)
     {
-        World.Cars[b].GO.transform.rotation = Quaternion.Euler(0, -90, 0) * World.Cars[a].GO.transform.rotation;
+        World.Cars[b].GO.transform.rotation = Quaternion.Euler(0, angle, 0) * World.Cars[a].GO.transform.rotation;
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class ArenaTests
         World.Play("MenuManager.OnLvlButton 10");
         CarInList bot = World.Cars[1];
         DitalsHolder armour = bot.GO.GetComponent<DitalsHolder>();
-        FaceLeftSide(0, 1);
+        Turn(0, 1, -90);
         int before = bot.carHP.curretHP;
         World.Run("ram 0 1 20");
         Assert.InRange(before - bot.carHP.curretHP, 99, 100);
@@ -79,6 +79,15 @@ public class ArenaTests
         Assert.Same(bot.GO.transform, armour.RBumper[0].transform.parent);
         Assert.Equal(3, World.Get<ElementsManagaer>().elementMass.Count(piece => piece.activeSelf));
         Assert.Equal(2, World.Cars[0].aggro);
+
+        Turn(0, 2, 180);
+        Turn(0, 3, 0);
+        World.Run("ram 0 2 20", "ram 0 3 20");
+        DitalsHolder headOn = World.Cars[2].GO.GetComponent<DitalsHolder>(), behind = World.Cars[3].GO.GetComponent<DitalsHolder>();
+        Assert.Same(World.Get<GameManager>().CarElementsHolder.transform, headOn.frontBumper[0].transform.parent);
+        Assert.Same(World.Cars[2].GO.transform, headOn.rearBumper[0].transform.parent);
+        Assert.Same(World.Get<GameManager>().CarElementsHolder.transform, behind.rearBumper[0].transform.parent);
+        Assert.Same(World.Cars[3].GO.transform, behind.frontBumper[0].transform.parent);
     }
 
     [Fact]
@@ -225,12 +234,22 @@ public class ArenaTests
         Assert.Equal(0, PlayerData.missionLevel);
         World.Run("GameManager.KillAllbots", "wait 2", "GameManager.NextMissionButton", "wait 0.1");
         Assert.Equal(1, PlayerData.missionLevel);
+
+        World.Saved(() =>
+        {
+            PlayerData.highestVSLevel = 6;
+            PlayerData.vsWinСounter[5] = PlayerData.vsWinСounter[6] = 3;
+        });
+        World.Play("MenuManager.VSlvlButton 5");
+        World.Run("GameManager.NextMissionButton", "wait 0.1", "GameManager.NextMissionButton", "wait 0.1");
+        Assert.Equal(6, PlayerData.missionLevel);
     }
 
     [Fact]
     public void MeteorsFallOnTheirTimerAndHitEachCarOnce()
     {
         World.Start();
+        World.Saved(() => PlayerData.instance.carUpgrade[0].elementsLVL[3] = 3);
         World.Play("MenuManager.OnLvlButton 0");
         Assert.DoesNotContain("sound: meteorFly", World.Run("wait 39.5"));
         Assert.Contains("sound: meteorFly", World.Run("wait 1"));
@@ -239,6 +258,9 @@ public class ArenaTests
         Assert.Contains("sound: meteorDown", World.Run("meteor 1", "meteor 1"));
         Assert.Equal(before - 15, bot.curretHP);
         Assert.Equal(bot.curretHP, Bar("enemyBar0"));
+        World.Run("meteor 0");
+        Assert.Same(World.Get<GameManager>().CarElementsHolder.transform, World.Cars[0].GO.GetComponent<DitalsHolder>().rearBumper[2].transform.parent);
+        Assert.Equal(3, PlayerData.instance.carUpgrade[0].elementsLVL[3]);
 
         MeteoriteController meteors = World.Get<MeteoriteController>();
         Assert.Equal(2, meteors.meteorsList.Count);

@@ -126,5 +126,8 @@ public class GarageShopTests
         Assert.Contains("allBought: YOU BOUGHT ALL CARS", shown);
         Assert.Equal("0", World.Get<ShopMenu>().buyText.text);
         Assert.False(World.Find("buy").GetComponent<Button>().interactable);
+        World.Run("garage.SetActive true", "ShopMenu.ToGarageButton", "GarageMenu.OnDriveButton");
+        Assert.Equal("Big Momma", World.Get<GarageMenu>().carName.text);
+        Assert.Equal(6, PlayerData.curentCar);
     }
 }
