@@ -165,7 +165,7 @@ public static class Host
         Shown<meteorSound>().gameObject.SendMessage("OnTriggerEnter", meteor.GetComponent<Collider>());
     }
 
-    /// <summary>Each shown text, slider and button, by object name.</summary>
+    /// <summary>Each shown text, slider, button and image (with its colour), by object name.</summary>
     static void Show()
     {
         foreach (GameObject go in EngineLoop.objects.Where(go => go.activeInHierarchy))
@@ -176,6 +176,8 @@ public static class Host
                 Console.WriteLine(go.name + ": " + slider.value + "/" + slider.maxValue);
             foreach (Button button in go.GetComponents<Button>())
                 Console.WriteLine(go.name + (button.interactable ? " [pressable]" : " [locked]"));
+            foreach (Color c in go.GetComponents<Image>().Where(i => i.enabled).Select(i => i.color))
+                Console.WriteLine(FormattableString.Invariant($"{go.name}: image ({c.r}, {c.g}, {c.b}, {c.a})"));
         }
     }
 }

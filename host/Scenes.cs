@@ -295,12 +295,12 @@ public static class Scenes
 
     static void RateUs(GameObject canvas)
     {
-        GameObject window = Make("rateUs", canvas);
+        GameObject window = RateUsManager.window = Make("rateUs", canvas, RateUsManager.RateUsIsVisible());
         window.AddComponent<GraphicIgnoreRaycast>();
         Press("rateClose", window, "X").gameObject.AddComponent<ButtonClose>();
         Press("rateStore", window, "RATE US").gameObject.AddComponent<ButtonRateUs>();
         Press("rateEmail", window, "SEND EMAIL").gameObject.AddComponent<ButtonSendEmail>();
-        Button show = Press("rateShow", window, "");
+        Button show = Press("rateShow", canvas, "");
         show.gameObject.AddComponent<ButtonShowRatingWindows>().text = LabelOf(show);
         StarsManager stars = Make<StarsManager>("rateStars", window);
         stars.stars = Many("rateStar", stars.gameObject, 5, true);

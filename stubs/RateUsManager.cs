@@ -1,5 +1,5 @@
-// Stand-in for the rate-us asset's RateUsManager: keeps whether the rating window shows, and opens the
-// store page or a mail link through Application.OpenURL.
+// Stand-in for the rate-us asset's RateUsManager: keeps whether the rating window shows, shows or hides
+// the window that the host hands it, and opens the store page or a mail link through Application.OpenURL.
 using UnityEngine;
 
 namespace TalroDor.VSRATE
@@ -7,6 +7,7 @@ namespace TalroDor.VSRATE
     public static class RateUsManager
     {
         static bool visible;
+        public static GameObject window;
 
         public static void ShowRateUsMessage()
         {
@@ -16,6 +17,7 @@ namespace TalroDor.VSRATE
         public static void ShowRateUs(bool show)
         {
             visible = show;
+            if (window != null) window.SetActive(show);
             Debug.Log(show ? "rating window shown" : "rating window hidden");
         }
 

@@ -179,11 +179,13 @@ public class ArenaTests
         World.Run("GameManager.KillAllbots", "wait 2");
         Assert.Equal(500, PlayerData.Gold);
         Assert.Equal(" ", World.Get<GameManager>().winText.text);
-        Assert.False(RateUsManager.RateUsIsVisible());
+        Assert.False(World.Active("rateUs"));
 
         World.Run("GameManager.NextMissionButton", "wait 0.1", "GameManager.KillAllbots", "wait 2");
         Assert.Equal(1, PlayerData.missionLevel);
-        Assert.True(RateUsManager.RateUsIsVisible());
+        Assert.True(World.Active("rateUs"));
+        World.Run("GameManager.RetrueButton", "wait 0.1");
+        Assert.True(World.Active("rateUs"));
     }
 
     [Fact]
@@ -322,15 +324,21 @@ public class ArenaTests
         StarsManager.onNewratingEvent += index => rated = index;
         World.Start();
         World.Play("MenuManager.OnLvlButton 0");
-        Assert.Equal(0f, World.Find("rateStar0").GetComponent<Image>().color.a);
-        Assert.Contains("rateShowText: Hide Rating Windows", World.Run("ButtonShowRatingWindows.OnClicked", "show"));
-        Assert.Contains("rateShowText: Show Rating Windows", World.Run("ButtonClose.OnClickedClose", "show"));
+        Assert.DoesNotContain("rateClose", World.Run("show"));
+        string shown = World.Run("ButtonShowRatingWindows.OnClicked", "show");
+        Assert.Contains("rateShowText: Hide Rating Windows", shown);
+        Assert.Contains("rateClose [pressable]", shown);
+        Assert.Contains("rateStar0: image (1, 1, 1, 0)", shown);
+        shown = World.Run("ButtonClose.OnClickedClose", "show");
+        Assert.Contains("rateShowText: Show Rating Windows", shown);
+        Assert.DoesNotContain("rateClose", shown);
         World.Run("ButtonShowRatingWindows.OnClicked");
         Assert.Contains("open URL: market://details?id=com.evrotro.derbyarena", World.Run("ButtonRateUs.OnClikedRateUs"));
-        Assert.False(RateUsManager.RateUsIsVisible());
+        Assert.False(World.Active("rateUs"));
+        World.Run("ButtonShowRatingWindows.OnClicked");
         Assert.Contains("open URL: mailto:", World.Run("ButtonSendEmail.OnClikedSendEmail"));
 
-        World.Run("StarsManager.OnClicked 2");
+        World.Run("ButtonShowRatingWindows.OnClicked", "StarsManager.OnClicked 2");
         Assert.Equal(2, rated);
         Assert.Equal(1f, World.Find("rateStar2").GetComponent<Image>().color.a);
         Assert.Equal(0f, World.Find("rateStar3").GetComponent<Image>().color.a);

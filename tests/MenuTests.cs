@@ -1,12 +1,9 @@
 using TalroDor.VSRATE;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests
 {
-    static readonly Color yellow = new Color(1, 1, 0.2f, 1);
-
     [Fact]
     public void ProgressIsSavedLoadedAndCleared()
     {
@@ -56,14 +53,14 @@ public class MenuTests
         Assert.DoesNotContain("level4Text", shown);
         Assert.Contains("duel1Text: Bulldozer", shown);
         Assert.Contains("duel2Text: duel 3", shown);
-        Assert.False(World.Find("duel1Lock").GetComponent<Image>().enabled);
-        Assert.True(World.Find("duel2Lock").GetComponent<Image>().enabled);
-        Assert.Equal(yellow, World.Find("duelStars02").GetComponent<Image>().color);
-        Assert.NotEqual(yellow, World.Find("duelStars10").GetComponent<Image>().color);
-        Assert.False(World.Find("championship1Lock").GetComponent<Image>().enabled);
-        Assert.True(World.Find("championship2Lock").GetComponent<Image>().enabled);
-        Assert.Equal(yellow, World.Find("championshipStars11").GetComponent<Image>().color);
-        Assert.NotEqual(yellow, World.Find("championshipStars12").GetComponent<Image>().color);
+        Assert.DoesNotContain("duel1Lock", shown);
+        Assert.Contains("duel2Lock: image", shown);
+        Assert.Contains("duelStars02: image (1, 1, 0.2, 1)", shown);
+        Assert.Contains("duelStars10: image (0.2, 0.2, 0.2, 0.2)", shown);
+        Assert.DoesNotContain("championship1Lock", shown);
+        Assert.Contains("championship2Lock: image", shown);
+        Assert.Contains("championshipStars11: image (1, 1, 0.2, 1)", shown);
+        Assert.Contains("championshipStars12: image (0.2, 0.2, 0.2, 0.2)", shown);
         Assert.True(World.Find("menuCar1").activeSelf);
         Assert.False(World.Find("menuCar0").activeSelf);
         Assert.True(World.Find("menuCar1fB1").activeSelf);
