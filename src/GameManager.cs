@@ -493,7 +493,8 @@ public class GameManager : MonoBehaviour {
             case PlayerData.GameState.originalLvls:
                 PlayerData.Gold += playerData.lvlSetings[PlayerData.missionLevel].reward;
                 winText.text = "YOUR REWARD: " + playerData.lvlSetings[PlayerData.missionLevel].reward;
-                if (PlayerData.highestLevel < 39)
+                // Only a win on the highest open mission opens the next one.
+                if (PlayerData.highestLevel < 39 && PlayerData.missionLevel == PlayerData.highestLevel)
                 {
                     PlayerData.highestLevel++;
                 }
@@ -528,8 +529,8 @@ public class GameManager : MonoBehaviour {
                 Debug.Log("win duel");
                 PlayerData.vsWinСounter[PlayerData.missionLevel]++;
                 winText.text = "YOUR REWARD: " + playerData.vsLvlsSetings[PlayerData.missionLevel].reward;
-                // Three duel wins unlock the next duel level, up to the last duel, 6.
-                if (PlayerData.vsWinСounter[PlayerData.missionLevel] >= 3&& PlayerData.highestVSLevel < 6)
+                // Three wins on the highest open duel unlock the next duel level, up to the last duel, 6.
+                if (PlayerData.vsWinСounter[PlayerData.missionLevel] >= 3&& PlayerData.highestVSLevel < 6 && PlayerData.missionLevel == PlayerData.highestVSLevel)
                 {
                     PlayerData.highestVSLevel++;
                 }

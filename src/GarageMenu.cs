@@ -28,6 +28,7 @@ public class GarageMenu : MonoBehaviour
     public void ShowGarage()
     {
         playerData = PlayerData.instance;
+        cars[currentCar].SetActive(false);
         currentCar = PlayerData.curentCar;
         ShowCar(currentCar);
         ShowCarIcons();

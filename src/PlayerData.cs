@@ -201,8 +201,7 @@ public class PlayerData : MonoBehaviour
         }
         else
         {
-            Initialize();
-            SaveToBinaryFile();
+            LoadDefault();
         }
     }
 

@@ -208,6 +208,7 @@ public class ShopMenu : MonoBehaviour
     {
         PlayerData.Gold += 50;
         goldText.text = PlayerData.Gold.ToString();
+        buyButton.interactable = curentCar >= 0 && !playerData.carUpgrade[curentCar].own && playerData.carSetings[curentCar].prise <= PlayerData.Gold;
         playerData.SaveData();
     }
 

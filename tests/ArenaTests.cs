@@ -160,11 +160,16 @@ public class ArenaTests
     {
         World.Start();
         World.Play("MenuManager.VSlvlButton 0");
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < 4; i++)
             World.Run("GameManager.KillAllbots", "wait 2", "GameManager.RetrueButton", "wait 0.1");
-        Assert.Equal(9, PlayerData.vsWinСounter[0]);
+        Assert.Equal(4, PlayerData.vsWinСounter[0]);
+        Assert.Equal(1, PlayerData.highestVSLevel);
+        Assert.Equal(900, PlayerData.Gold);
+
+        World.Saved(() => { PlayerData.highestVSLevel = 6; PlayerData.vsWinСounter[6] = 3; });
+        World.Play("MenuManager.VSlvlButton 6");
+        World.Run("GameManager.KillAllbots", "wait 2");
         Assert.Equal(6, PlayerData.highestVSLevel);
-        Assert.Equal(1400, PlayerData.Gold);
 
         World.Run("GameManager.MenuButton", "wait 0.1");
         Assert.False(World.Find("duel6Lock").GetComponent<Image>().enabled);

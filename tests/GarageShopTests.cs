@@ -27,6 +27,9 @@ public class GarageShopTests
         Assert.False(World.Active("garageCar0"));
         World.Run("GarageMenu.OnDriveButton");
         Assert.False(World.Active("drive"));
+        World.Run("GarageMenu.OnCarButton 5", "garage.SetActive false", "garage.SetActive true", "GarageMenu.ShowGarage");
+        Assert.True(World.Active("garageCar3"));
+        Assert.False(World.Active("garageCar5"));
         World.Start(false, World.Data);
         Assert.Equal(3, PlayerData.curentCar);
         Assert.True(World.Active("menuCar3"));
@@ -75,11 +78,14 @@ public class GarageShopTests
         Assert.Equal(600, PlayerData.Gold);
         Assert.Equal("600", World.Get<GarageMenu>().goldText.text);
 
-        World.Run("garage.SetActive false", "shop.SetActive true", "ShopMenu.ShowShop", "ShopMenu.EarnButton");
-        Assert.Equal(650, PlayerData.Gold);
-        Assert.Equal("650", World.Get<ShopMenu>().goldText.text);
+        World.Saved(() => PlayerData.Gold = 1450);
+        World.Run("shop.SetActive true", "ShopMenu.ShowShop");
+        Assert.False(World.Find("buy").GetComponent<Button>().interactable);
+        World.Run("ShopMenu.EarnButton");
+        Assert.Equal("1500", World.Get<ShopMenu>().goldText.text);
+        Assert.True(World.Find("buy").GetComponent<Button>().interactable);
         World.Start(false, World.Data);
-        Assert.Equal(650, PlayerData.Gold);
+        Assert.Equal(1500, PlayerData.Gold);
     }
 
     [Fact]

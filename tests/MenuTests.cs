@@ -1,3 +1,4 @@
+using System.IO;
 using TalroDor.VSRATE;
 using UnityEngine;
 using Xunit;
@@ -17,11 +18,22 @@ public class MenuTests
         World.Start(false, World.Data);
         Assert.Equal(600, PlayerData.Gold);
         Assert.Equal(1, PlayerData.highestLevel);
+        World.Play("MenuManager.OnLvlButton 0");
+        World.Run("GameManager.KillAllbots", "wait 2");
+        Assert.Equal(1, PlayerData.highestLevel);
 
         World.Run("PlayerData.ClearData");
         World.Start(false, World.Data);
         Assert.Equal(500, PlayerData.Gold);
         Assert.Equal(0, PlayerData.highestLevel);
+
+        // A save file gone while its key stays: a new run starts from the defaults.
+        PlayerData.highestLevel = 1;
+        PlayerData.vsWinСounter = PlayerData.chempionateProgress = null;
+        File.Delete(Path.Combine(World.Data, "playerDatav0_2.dat"));
+        World.Start(false, World.Data);
+        Assert.Equal(0, PlayerData.highestLevel);
+        Assert.Equal(500, PlayerData.Gold);
     }
 
     [Fact]
