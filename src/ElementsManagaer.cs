@@ -30,8 +30,8 @@ public class ElementsManagaer : MonoBehaviour {
         }
         if (!isSpavnCurrect)
         {
-            // The exclusive upper bound means the last piece is never picked here.
-            int i = Random.Range(0, elementMass.Length-1);
+            // The upper bound is exclusive, so Length lets any piece be picked.
+            int i = Random.Range(0, elementMass.Length);
             elementMass[i].transform.position = positionCollision;
             elementsRB[i].AddForce(Vector3.up * speed + Random.insideUnitSphere * 200);
         }

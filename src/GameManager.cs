@@ -435,6 +435,7 @@ public class GameManager : MonoBehaviour {
     IEnumerator LoseCorout()
     {
         yield return new WaitForSeconds(1.5f);
+        if (winMenu.activeSelf) yield break;
         GMHZ_Show.Instance.ShowNow();
         Time.timeScale = 0;
         pauseButton.SetActive(false);
@@ -471,6 +472,7 @@ public class GameManager : MonoBehaviour {
     IEnumerator Win()
     {
         yield return new WaitForSeconds(1.5f);
+        if (loseMenu.activeSelf) yield break;
         GMHZ_Show.Instance.ShowNow();
         Time.timeScale = 0;
         pauseButton.SetActive(false);
