@@ -515,8 +515,9 @@ public class GameManager : MonoBehaviour {
                     PlayerData.chempionateProgress[chempionateLVL] = 0;
                     PlayerData.Gold += playerData.chempionatLevelSetings[PlayerData.missionLevel].reward;
                     winText.text = "YOUR REWARD: " + playerData.chempionatLevelSetings[PlayerData.missionLevel].reward;
-                    // The <= test allows the value to reach 4.
-                    if (PlayerData.highestChempionatLevel <= 3)
+                    // The <= test allows the value to reach 4; only the highest open championship opens
+                    // the next.
+                    if (PlayerData.highestChempionatLevel <= 3 && chempionateLVL == PlayerData.highestChempionatLevel)
                     {
                         PlayerData.highestChempionatLevel++;
                     }

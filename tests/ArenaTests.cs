@@ -153,6 +153,11 @@ public class ArenaTests
         Assert.Equal(1000, PlayerData.Gold);
         Assert.Equal(1, PlayerData.highestChempionatLevel);
         Assert.Equal(0, PlayerData.chempionateProgress[0]);
+
+        World.Saved(() => PlayerData.chempionateProgress[0] = 4);
+        World.Play("MenuManager.ChempionatelvlButton 0");
+        World.Run("GameManager.KillAllbots", "wait 2");
+        Assert.Equal(1, PlayerData.highestChempionatLevel);
     }
 
     [Fact]
