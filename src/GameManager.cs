@@ -231,8 +231,8 @@ public class GameManager : MonoBehaviour {
         // Meteors get stronger and more frequent with the mission: mission 0 gives 15 damage every
         // 40 s, mission 3 gives 60 damage every 10 s (integer division).
         meteoriteController.SetUpMeteors((missionLvl+1)*15, 40/(missionLvl+1));
-        // Minus one keeps the screen from dimming during play.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen from dimming during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 	}
 

@@ -348,4 +348,9 @@ namespace UnityEngine
     {
         public static int sleepTimeout;
     }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
 }
