@@ -11,7 +11,6 @@ public class ChooseNextMenu : MonoBehaviour
     /// </summary>
     public void OnStartButton()
     {
-        Button but = GetComponent<Button>();
         if (PlayerData.menuSteeringChoose == 1)
         {
             PlayerData.menuSteeringChoose = 0;

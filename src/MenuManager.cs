@@ -68,8 +68,7 @@ public class MenuManager : MonoBehaviour
     }
     public void ShowActiveCar()
     {
-        int id = 0;
-        id = PlayerData.curentCar;
+        int id = PlayerData.curentCar;
 
 
         for (int i = 0; i < cars.Length; i++) 

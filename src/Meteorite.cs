@@ -19,9 +19,7 @@ public class Meteorite : MonoBehaviour
         if (other.tag == "CarBody")
             if (!Cars.Contains(other.gameObject))
             {
-                float  k = damage;
-
-                other.GetComponent<CarHP>().TakeDamage((int)k, DitalsHolder.Storona.Rear);
+                other.GetComponent<CarHP>().TakeDamage(damage, DitalsHolder.Storona.Rear);
             Cars.Add(other.gameObject);
             }
     }
