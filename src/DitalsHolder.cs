@@ -75,8 +75,8 @@ public class DitalsHolder : MonoBehaviour
                     // The piece's collider is turned solid once it is loose so it can land on the
                     // arena.
                     frontBumperColl[elements[0] - 1].isTrigger = false;
-                    Rigidbody RBumperOnCarRB = frontBumper[elements[0] - 1].AddComponent<Rigidbody>();
-                    RBumperOnCarRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
+                    Rigidbody elementRB = frontBumper[elements[0] - 1].AddComponent<Rigidbody>();
+                    elementRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
                     elements[0] = 0;
 
                 }
@@ -87,8 +87,8 @@ public class DitalsHolder : MonoBehaviour
                     LBumper[elements[1] - 1].transform.SetParent(CarElementsHolder.transform);
                     LBumperColl[elements[1] - 1].isTrigger = false;
 
-                    Rigidbody RBumperOnCarRB = LBumper[elements[1] - 1].AddComponent<Rigidbody>();
-                    RBumperOnCarRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
+                    Rigidbody elementRB = LBumper[elements[1] - 1].AddComponent<Rigidbody>();
+                    elementRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
                     elements[1] = 0;
                 }
                 break;
@@ -99,8 +99,8 @@ public class DitalsHolder : MonoBehaviour
                     RBumper[elements[2] - 1].transform.SetParent(CarElementsHolder.transform);
                     RBumperColl[elements[2] - 1].isTrigger = false;
 
-                    Rigidbody RBumperOnCarRB = RBumper[elements[2] - 1].AddComponent<Rigidbody>();
-                    RBumperOnCarRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
+                    Rigidbody elementRB = RBumper[elements[2] - 1].AddComponent<Rigidbody>();
+                    elementRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
                     elements[2] = 0;
                 }
                 break;
@@ -110,8 +110,8 @@ public class DitalsHolder : MonoBehaviour
                     rearBumper[elements[3] - 1].transform.SetParent(CarElementsHolder.transform);
                     rearBumperColl[elements[3] - 1].isTrigger = false;
 
-                    Rigidbody RBumperOnCarRB = rearBumper[elements[3] - 1].AddComponent<Rigidbody>();
-                    RBumperOnCarRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
+                    Rigidbody elementRB = rearBumper[elements[3] - 1].AddComponent<Rigidbody>();
+                    elementRB.AddForce(Vector3.up * 150 + Random.insideUnitSphere * 200);
                     elements[3] = 0;
                 }
                 break;
